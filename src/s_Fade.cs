@@ -16,7 +16,7 @@ public class s_Fade : MonoBehaviour
     /// Stores the target scene and fades to opaque; the actual switch happens in OnHide once the
     /// fade ends.
     /// </summary>
-    public static void ChangeScene(string iNewScene, float iSpeed, bool blockingInput)
+    public static void ChangeScene(string iNewScene, float iSpeed, bool blockingInput = true)
     {
         newScene = iNewScene;
         // Needs the persistent s_Common with its sFade set; calling before s_Common exists throws.

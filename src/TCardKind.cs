@@ -1,0 +1,9 @@
+public enum TCardKind
+{
+	Default,
+	Wild,
+	Key,
+	Fire,
+	Torch,
+	Axe
+}

@@ -1,0 +1,5 @@
+public enum TCardStatus
+{
+	Closed,
+	Opened
+}

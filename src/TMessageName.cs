@@ -1,0 +1,9 @@
+public enum TMessageName
+{
+	NoProfiles,
+	ProfilesCount,
+	DeleteProfile,
+	BadProfile,
+	ProfileNotFound,
+	LocationComplete
+}
