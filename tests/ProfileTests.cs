@@ -1,0 +1,220 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ProfileTests
+{
+	static string Text(TMessageName iName) { return s_TextData.messages[(int)iName].text; }
+
+	static s_Message Message()
+	{
+		s_Message _msg = U.Add<s_Message>("Message");
+		_msg.obj = U.Go("panel", _msg, 0f, 0f, false);
+		_msg.caption = U.Add<s_Caption>("text", _msg);
+		_msg.buttonYes = U.Box(U.Go("yes", _msg, 20f, 0f).transform, 1f, 1f).gameObject;
+		_msg.buttonNo = U.Box(U.Go("no", _msg, 22f, 0f).transform, 1f, 1f).gameObject;
+		return _msg;
+	}
+
+	// the main menu's profile dialog, as the inspector sets it
+	static (s_ChoosePlayer, s_Message, s_EnterName, s_MainMenu) Menu()
+	{
+		U.Common();
+		U.Add<s_Audio>("Audio");
+		s_CommonPrefabs _prefabs = U.Add<s_CommonPrefabs>("Prefabs");
+		_prefabs.pNewAward = U.Add<s_Awards>("award", U.Go("prefabs", null, 0f, 0f, false).transform).gameObject;
+		s_MainMenu _menu = U.Add<s_MainMenu>("Menu");
+		_menu.welcomeCaption = U.Add<s_Caption>("welcome", _menu);
+		s_EnterName _enter = _menu.sEnterName = U.Add<s_EnterName>("EnterName");
+		_enter.obj = U.Go("panel", _enter, 0f, 0f, false);
+		_enter.nameCaption = U.Add<s_Caption>("name", _enter.obj.transform);
+		_enter.buttonOk = U.Box(U.Go("ok", _enter, 10f, -5f).transform, 1f, 1f).gameObject;
+
+		s_ChoosePlayer _cp = U.Add<s_ChoosePlayer>("ChoosePlayer");
+		_cp.tag = "ChoosePlayer";
+		U.Box(_cp, 8f, 8f);
+		_cp.sAlpha = _cp.gameObject.AddComponent<s_Alpha>();
+		_cp.objTr = _cp.transform;
+		_cp.shadowRend = U.Add<SpriteRenderer>("shadow");
+		_cp.titleCaption = U.Add<s_Caption>("title", _cp);
+		_cp.namesText = new s_Caption[11];
+		for (int i = 0; i < 11; i++) _cp.namesText[i] = U.Add<s_Caption>("line", _cp, 0f, 2.2f - 0.4f * i);
+		_cp.sBtn_choose = U.Button("choose", _cp, -2f, -3f, _cp, "ChooseCurrent");
+		_cp.sBtn_create = U.Button("create", _cp, 0f, -3f, _cp, "CreateNew");
+		_cp.sBtn_delete = U.Button("delete", _cp, 2f, -3f, _cp, "DeleteCurrent");
+		_cp.lightObj = U.Go("light", _cp);
+		_cp.lightTr = _cp.lightObj.transform;
+		_cp.scrollButton = U.Button("scroll", _cp, 3.5f, 1f, null, "");
+		_cp.sVertTb = U.Add<s_VerticalTrackBar>("trackbar", _cp, 3.5f, 0f);
+		_cp.sVertTb.tag = "Trackbar";
+		_cp.sVertTb.thumb = _cp.scrollButton.transform;
+		U.Box(_cp.sVertTb, 0.5f, 2f);
+		_cp.rect = new Rect(-3f, -2f, 3f, 2.4f);
+		(_cp.defaultColor, _cp.lightedColor, _cp.chosenColor) = (Color.white, new Color(1f, 1f, 0f), new Color(0f, 1f, 0f));
+		_cp.gameObject.SetActive(false);
+		return (_cp, Message(), _enter, _menu);
+	}
+
+	// the height of a visible line's middle
+	static float LineY(int iLine) { return -2f + 0.4f * (10.5f - iLine); }
+
+	[Fact]
+	public void TheProfileDialogCreatesChoosesScrollsAndDeletesProfiles()
+	{
+		U.Reset();
+		var (_cp, _msg, _enter, _menu) = Menu();
+		Host.Step(0.1f);
+		_cp.Open();
+		U.Steps(10);
+		Assert.DoesNotContain(_cp.namesText, t => t.gameObject.activeSelf);
+		Assert.True(_cp.sBtn_choose.Disabled && _cp.sBtn_delete.Disabled);
+
+		// no closing without a profile, by Esc or a click outside
+		U.Click(0f, 0f, "Cancel");
+		Assert.Equal(Text(TMessageName.NoProfiles), _msg.caption.text);
+		U.Click(22f, 0f);
+		Assert.Null(s_Message.instance);
+		U.Click(30f, 30f);
+		Assert.NotNull(s_Message.instance);
+		U.Click(0f, 0f, "Cancel");
+		Assert.True(_cp.gameObject.activeSelf && !_msg.obj.activeSelf);
+
+		// create: a default name, then one typed; an empty one is not taken
+		U.Click(0f, -3f);
+		Assert.Equal("Player", _enter.nameCaption.text);
+		Host.Type("\n");
+		Host.Step(0.1f);
+		Assert.Single(Directory.GetFiles(U.SavesDir, "*.sav"));
+		Assert.Equal(("Welcome, Player!", "Player"), (_menu.welcomeCaption.text, _cp.namesText[0].text));
+		U.Click(0f, -3f);
+		Assert.Equal("Player 1", _enter.nameCaption.text);
+		Host.Type("\b\b\b\b\b\b\b\b\n");
+		Host.Step(0.1f);
+		Assert.True(_enter.obj.activeSelf);
+		Host.Type("Anna!");
+		Host.Step(0.1f);
+		U.Click(10f, -5f);
+		Assert.False(_enter.obj.activeSelf);
+		Assert.Equal(2, _cp.names.Count);
+
+		// one click picks a line, a second chooses it; an award she earned shows after
+		s_Player.saveData.awards[0] = 1;
+		s_SaveData.SaveCurrentProfile();
+		int _line = _cp.names.IndexOf("Anna");
+		U.Click(0f, LineY(_line));
+		Host.Step(0.1f);
+		Assert.Equal((_cp.chosenColor, 13f), (_cp.namesText[_line].color, _cp.namesText[_line].fontSize));
+		Assert.False(_cp.sBtn_choose.Disabled || _cp.sBtn_delete.Disabled);
+		s_Player.saveData = null;
+		U.Click(0f, LineY(_line));
+		Assert.Equal("Anna", s_Player.saveData.playerName);
+		Assert.Equal(s_Player.saveData.fileName, PlayerPrefs.GetString("lastProfile", ""));
+		Assert.False(_menu.updateInput);
+		U.Steps(10);
+		Assert.False(_cp.gameObject.activeSelf);
+		Assert.True(_menu.updateInput);
+		Assert.Equal(2, s_Player.saveData.awards[0]);
+		Assert.True(s_Common.isNewAwardNow);
+
+		// more names than lines: the trackbar shows later names
+		Assert.True(_cp.scrollButton.Disabled);
+		for (int i = 0; i < 10; i++) s_SaveData.CreateNewProfile("P" + i);
+		_cp.Open();
+		U.Steps(10);
+		Assert.False(_cp.scrollButton.Disabled);
+		U.Click(3.5f, -1f);
+		Assert.Equal(_cp.names[1], _cp.namesText[0].text);
+
+		// delete asks first
+		string _name = _cp.names[1], _file = s_SaveData.profiles[1].file;
+		U.Click(0f, LineY(0));
+		U.Click(2f, -3f);
+		Assert.Equal(Text(TMessageName.DeleteProfile), _msg.caption.text);
+		U.Click(20f, 0f);
+		Assert.False(File.Exists(_file));
+		Assert.Equal((11, -1), (_cp.names.Count, _cp.chosenProfile));
+		Assert.DoesNotContain(_name, _cp.names);
+
+		// fifteen profiles at most
+		for (int i = 0; i < 4; i++) s_SaveData.CreateNewProfile("Q" + i);
+		s_SaveData.LoadProfilesList();
+		U.Click(0f, -3f);
+		Assert.Equal(Text(TMessageName.ProfilesCount), _msg.caption.text);
+		Assert.False(_enter.obj.activeSelf);
+	}
+
+	[Fact]
+	public void SaveDataRoundTripsGrowsOldSavesAndReportsBadOrMissingFiles()
+	{
+		U.Reset();
+		s_Message _msg = Message();
+		Host.Step(0.1f);
+		s_SaveData.CreateNewProfile("Anna");
+		string _file = s_Player.saveData.fileName;
+		s_Player.saveData.data[1].money = 250;
+		s_Player.saveData.data[1].wildCards.Add(9);
+		s_SaveData.SaveCurrentProfile();
+		SaveData _loaded = s_SaveData.LoadProfileData(_file, true);
+		Assert.Equal(("Anna", _file, 250, 9), (_loaded.playerName, _loaded.fileName, _loaded.data[1].money, _loaded.data[1].wildCards[0]));
+
+		// a save from the time of two difficulties gets the third
+		Array.Resize(ref s_Player.saveData.data, 2);
+		s_SaveData.SaveCurrentProfile();
+		_loaded = s_SaveData.LoadProfileData(_file, true);
+		Assert.Equal((3, 100, 3, 200, 3), (_loaded.data.Length, _loaded.data[2].money, _loaded.data[2].mana, _loaded.data[2].levels.Length, _loaded.data[2].buildings[4].completed.Length));
+
+		// a profile never saved gets a file of its own
+		s_Player.New("Bob", string.Empty);
+		s_SaveData.SaveCurrentProfile();
+		Assert.Equal(2, Directory.GetFiles(U.SavesDir, "*.sav").Length);
+		Assert.Equal(s_SaveData.lastProfile, PlayerPrefs.GetString("lastProfile", ""));
+
+		File.WriteAllText(_file, "not a profile");
+		Assert.Null(s_SaveData.LoadProfileData(_file, true));
+		Assert.Equal(Text(TMessageName.BadProfile), _msg.caption.text);
+		s_SaveData.LoadProfilesList();
+		Assert.Equal("Bob", Assert.Single(s_SaveData.profiles).name);
+		U.Click(0f, 0f, "Cancel");
+		Assert.Null(s_SaveData.LoadProfileData(_file + ".gone", true));
+		Assert.Equal(Text(TMessageName.ProfileNotFound), _msg.caption.text);
+	}
+
+	[Fact]
+	public void PlayerProgressFollowsItsRules()
+	{
+		s_Player.New("Anna", "anna.sav");
+		Assert.All(s_Player.saveData.data, d => Assert.Equal((100, 3), (d.money, d.mana)));
+		TDifficultyData _d = s_Player.saveData.data[0];
+		Assert.Equal((0, 0), (s_Player.GetLastOpenedLevel(0), s_Player.GetLastOpenedLocation(0)));
+
+		// a level's value v gives v-1 stars, at most 3
+		for (int i = 0; i < 45; i++) _d.levels[i] = 1 + i % 5;
+		Assert.Equal((45, 81), (s_Player.GetLastOpenedLevel(0), s_Player.GetStarsCollected(0)));
+		// the next location opens once this one is complete
+		Assert.Equal(0, s_Player.GetLastOpenedLocation(0));
+		_d.locationsCompleted[0] = true;
+		Assert.Equal(1, s_Player.GetLastOpenedLocation(0));
+		for (int i = 0; i < 200; i++) _d.levels[i] = 2;
+		Array.Fill(_d.locationsCompleted, true);
+		Assert.Equal((199, 4), (s_Player.GetLastOpenedLevel(0), s_Player.GetLastOpenedLocation(0)));
+
+		_d.upgrades[1] = 2;
+		_d.upgrades[3] = 1;
+		Assert.Equal((3f, 3), (s_Player.GetUpgradeValue(1), s_Player.GetUpgradesCollected(0)));
+
+		// a building group keeps its highest
+		s_Player.SaveBuildingsGroupMaxCompleted(0, 1, 2);
+		s_Player.SaveBuildingsGroupMaxCompleted(0, 1, 0);
+		Assert.Equal((3, true, false), (_d.buildings[0].completed[1], s_Player.ThisBuildingWasCompleted(0, 1, 2), s_Player.ThisBuildingWasCompleted(0, 1, 3)));
+
+		// matched cards; more groups start the level anew
+		s_Player.InitializeMatchedCardGroup(5, 2, 1, 4);
+		s_Player.SaveMatchedCardGroupMaxCompleted(5, 1, 3);
+		Assert.Equal((true, false), (s_Player.ThisCardWasMatched(5, 1, 3), s_Player.ThisCardWasMatched(5, 1, 2)));
+		s_Player.InitializeMatchedCardGroup(5, 2, 1, 4);
+		Assert.True(s_Player.ThisCardWasMatched(5, 1, 3));
+		s_Player.InitializeMatchedCardGroup(5, 3, 1, 4);
+		Assert.False(s_Player.ThisCardWasMatched(5, 1, 3));
+	}
+}
