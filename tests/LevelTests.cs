@@ -122,4 +122,116 @@ public class LevelTests
 			Assert.Equal(new Vector3(-3.5f, 0.5f, -0.01f), _g0[1].transform.position);
 		}
 	}
+
+	[Fact]
+	public void ALevelAnswersItsCallsByItsRules()
+	{
+		var (_level, _game, _g0, _g1) = Started();
+		s_LevelCard _a = _g0[3], _b = _g1[2], _top = _game.sDeck.GetTopCard();
+
+		// hints: matches and wild cards, keys while a lock is free, fire and torches for each other
+		(bool, bool, bool) Hints(TCardKind iA, int iNumberA, TCardKind iB, int iLockedA = 0)
+		{
+			(_a.cardInfo.kind, _a.cardInfo.number, _a.cardInfo.locked, _b.cardInfo.kind, _b.cardInfo.number) = (iA, iNumberA, iLockedA, iB, 3);
+			_level.CheckForSkipedMove();
+			var _hints = (_a.transform.localScale.x > 1.0001f, _b.transform.localScale.x > 1.0001f, _b.lightRend.color.a > 0f);
+			U.Steps(10);
+			return _hints;
+		}
+		_top.cardInfo.number = 8;
+		Assert.Equal((true, true, true), Hints(TCardKind.Default, 9, TCardKind.Wild));
+		Assert.Equal((false, true, false), Hints(TCardKind.Default, 3, TCardKind.Key, 1));
+		Assert.Equal((true, true, true), Hints(TCardKind.Fire, 3, TCardKind.Torch));
+		Assert.Equal((false, false, false), Hints(TCardKind.Fire, 3, TCardKind.Key));
+		_game.sDeck.topCard = null;
+		Assert.Equal((false, false, false), Hints(TCardKind.Default, 9, TCardKind.Wild));
+		_game.sDeck.topCard = _top;
+
+		foreach (var (_n, _t, _match) in new[] { (7, 8, true), (8, 7, true), (7, 9, false), (14, 2, true), (2, 14, true), (13, 2, false), (5, 15, true) })
+		{
+			(_a.cardInfo.number, _top.cardInfo.number) = (_n, _t);
+			Assert.Equal(_match, _game.CompareCards(_a, _top));
+		}
+
+		// counts and lists
+		(_a.cardInfo.kind, _b.cardInfo.kind, _top.cardInfo.number) = (TCardKind.Key, TCardKind.Wild, 8);
+		Assert.Equal((7, 1, 1, 0), (_level.GetLevelCardsLeft(), _level.GetLevelWildCardsCount(), _level.GetAvaliableKeys(), _level.GetAvaliableLocks()));
+		_a.cardInfo.locked = 1;
+		Assert.Equal((0, 1), (_level.GetAvaliableKeys(), _level.GetAvaliableLocks()));
+		(_a.cardInfo.locked, _a.cardInfo.kind, _b.cardInfo.kind) = (0, TCardKind.Torch, TCardKind.Fire);
+		Assert.Equal((1, 1), (_level.GetAvaliableTorches(), _level.GetAvaliableFireCards()));
+		Assert.Equal(new[] { _g0[0], _g0[1], _g0[2], _g1[0], _g1[1] }, _level.GetClosedLevelCards(false));
+		Assert.Equal(new[] { _g0[1], _g0[2], _g1[0], _g1[1] }, _level.GetClosedLevelCards(true));
+		Assert.Equal(new[] { _g0[0], _g1[1] }, _level.GetClosedSimpleLevelCards(false));
+		Assert.Equal(new[] { _g1[1] }, _level.GetClosedSimpleLevelCards(true));
+		Assert.Equal(new[] { _g0[1], _g0[2] }, _level.GetBlockedByThisCard(_a));
+		(_a.cardInfo.kind, _b.cardInfo.kind) = (TCardKind.Default, TCardKind.Wild);
+		Assert.Equal(new[] { _a }, _level.GetOpenedSimpleCards(null));
+		Assert.Empty(_level.GetOpenedSimpleCards(new List<s_LevelCard> { _a }));
+		Assert.Null(_level.GetRandomOpenedSimpleCard(new List<s_LevelCard> { _a }));
+		Assert.Equal(6, _level.GetAllSimpleCards().Count);
+		Assert.Equal(19, _level.GetCardsForShuffle().Count);
+		_top.cardInfo.number = 15;
+		Assert.Equal(18, _level.GetCardsForShuffle().Count);
+		Assert.Equal(new[] { _b }, _level.GetOpenedWildCards());
+		Assert.Equal((_a, null, null), (_level.GetCard(0, 3), _level.GetCard(0, 4), _level.GetCard(2, 0)));
+
+		// a number next to an open simple card, wrapping past the ace and the 2
+		foreach (var (_n, _expected) in new[] { (5, new[] { 4, 6 }), (14, new[] { 2, 13 }), (2, new[] { 3, 14 }) })
+		{
+			_a.cardInfo.number = _n;
+			Assert.Equal(_expected, Enumerable.Range(0, 60).Select(i => _level.GetRandomProperNum()).Distinct().OrderBy(n => n));
+		}
+		_a.cardInfo.kind = TCardKind.Key;
+		Assert.All(Enumerable.Range(0, 60), i => Assert.InRange(_level.GetRandomProperNum(), 2, 13));
+
+		// undo snapshots bring states back
+		List<TUndoBlocked> _blocked = _level.GetBlockedCards();
+		Assert.Equal((0, 2, 2), (_blocked[0].group, _blocked[0].index, _blocked[0].blocked));
+		_level.UnBlockCards();
+		Assert.Equal(1, _g0[2].cardInfo.blocked);
+		_level.UnBlockCards();
+		_level.UnBlockCards();
+		Assert.Equal(0, _g0[2].cardInfo.blocked);
+		_level.RestoreBlockedCards(_blocked);
+		Assert.Equal(2, _g0[2].cardInfo.blocked);
+
+		List<TUndoArmor> _armored = _level.GetArmoredCards();
+		Assert.Equal((1, 0, TArmor.Suit0 | TArmor.Suit2), (_armored[0].group, _armored[0].index, _armored[0].armor));
+		_level.FreeArmor(0);
+		_level.FreeArmor(1);
+		Assert.Equal(TArmor.Suit2, _g1[0].cardInfo.armor);
+		_level.FreeArmor(2);
+		Assert.Empty(_level.GetArmoredCards());
+		_level.RestoreArmoredCards(_armored);
+		Assert.Equal(TArmor.Suit0 | TArmor.Suit2, _g1[0].cardInfo.armor);
+
+		List<TUndoWrappedCard> _wrapped = _level.GetWrappedCards();
+		Assert.Equal((1, 0, true), (_wrapped[0].group, _wrapped[0].index, _wrapped[0].wrapped));
+		_level.UnwrapAllCards();
+		Assert.Equal((false, false), (_g1[0].cardInfo.wrapped, _g1[0].webRend.gameObject.activeSelf));
+		_level.RestoreWrappedCards(_wrapped);
+		Assert.Equal((true, true, 1f), (_g1[0].cardInfo.wrapped, _g1[0].webRend.gameObject.activeSelf, _g1[0].webRend.color.a));
+		_level.WrapAllCards();
+		Assert.True(_g1[0].webRend.color.a < 0.5f);
+		U.Steps(10);
+		Assert.Equal(1f, _g1[0].webRend.color.a);
+
+		// opened wild cards go to the wild slots; the card under one turns
+		_level.CollectAllOpenedWildCards();
+		Assert.Equal(2, _level.tr.GetComponentsInChildren<s_Group>()[1].cards.Count);
+		Assert.Equal(new[] { 3 }, s_Player.saveData.data[0].wildCards);
+		Assert.Equal(3, Assert.Single(_game.sWildCards.cards).cardInfo.number);
+		Assert.True(_g1[1].Clickable && _g1[1].isRotating);
+		U.Steps(10);
+		Assert.Equal((false, TCardStatus.Opened), (_b.gameObject.activeSelf, _g1[1].status));
+
+		// the finish sends each card off, a group's cards 0.35 s apart
+		Vector3 _home = _g0[2].transform.position;
+		_level.FinishLevelCardsAnim();
+		U.Steps(5);
+		Assert.True(_g0[0].transform.position.y > 1.5f && _g0[2].transform.position == _home);
+		U.Steps(30);
+		Assert.Equal(0, _level.GetLevelCardsLeft());
+	}
 }
