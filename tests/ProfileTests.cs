@@ -7,16 +7,6 @@ public class ProfileTests
 {
 	static string Text(TMessageName iName) { return s_TextData.messages[(int)iName].text; }
 
-	static s_Message Message()
-	{
-		s_Message _msg = U.Add<s_Message>("Message");
-		_msg.obj = U.Go("panel", _msg, 0f, 0f, false);
-		_msg.caption = U.Add<s_Caption>("text", _msg);
-		_msg.buttonYes = U.Box(U.Go("yes", _msg, 20f, 0f).transform, 1f, 1f).gameObject;
-		_msg.buttonNo = U.Box(U.Go("no", _msg, 22f, 0f).transform, 1f, 1f).gameObject;
-		return _msg;
-	}
-
 	// the main menu's profile dialog, as the inspector sets it
 	static (s_ChoosePlayer, s_Message, s_EnterName, s_MainMenu) Menu()
 	{
@@ -53,7 +43,7 @@ public class ProfileTests
 		_cp.rect = new Rect(-3f, -2f, 3f, 2.4f);
 		(_cp.defaultColor, _cp.lightedColor, _cp.chosenColor) = (Color.white, new Color(1f, 1f, 0f), new Color(0f, 1f, 0f));
 		_cp.gameObject.SetActive(false);
-		return (_cp, Message(), _enter, _menu);
+		return (_cp, U.Message(), _enter, _menu);
 	}
 
 	// the height of a visible line's middle
@@ -148,7 +138,7 @@ public class ProfileTests
 	public void SaveDataRoundTripsGrowsOldSavesAndReportsBadOrMissingFiles()
 	{
 		U.Reset();
-		s_Message _msg = Message();
+		s_Message _msg = U.Message();
 		Host.Step(0.1f);
 		s_SaveData.CreateNewProfile("Anna");
 		string _file = s_Player.saveData.fileName;

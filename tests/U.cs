@@ -111,4 +111,15 @@ static class U
 		_l.fadeRect = Go("fade", _l, 0f, 0f, false);
 		return _l;
 	}
+
+	// the scene's message box: yes at (20, 0), no at (22, 0)
+	public static s_Message Message()
+	{
+		s_Message _msg = Add<s_Message>("Message");
+		_msg.obj = Go("panel", _msg, 0f, 0f, false);
+		_msg.caption = Add<s_Caption>("text", _msg);
+		_msg.buttonYes = Box(Go("yes", _msg, 20f, 0f).transform, 1f, 1f).gameObject;
+		_msg.buttonNo = Box(Go("no", _msg, 22f, 0f).transform, 1f, 1f).gameObject;
+		return _msg;
+	}
 }
