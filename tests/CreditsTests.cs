@@ -7,16 +7,16 @@ public class CreditsTests
 	[Fact]
 	public void TheCreditsRollFadeAtTheEdgesAndCloseAfterTheOpenAnimation()
 	{
-		U.Reset();
-		s_MainMenu _menu = U.Add<s_MainMenu>("Menu");
-		s_Credits _credits = U.Add<s_Credits>("Credits");
-		_credits.creditsObj = U.Go("roll", _credits);
+		Stage.Reset();
+		s_MainMenu _menu = Stage.Add<s_MainMenu>("Menu");
+		s_Credits _credits = Stage.Add<s_Credits>("Credits");
+		_credits.creditsObj = Stage.Go("roll", _credits);
 		_credits.sTr = _credits.creditsObj.transform;
-		GameObject _store = U.Go("store", null, 0f, 0f, false);
-		_credits.pTitle = U.Add<s_Caption>("title", _store.transform).gameObject;
-		_credits.pName = U.Add<s_Caption>("name", _store.transform).gameObject;
+		GameObject _store = Stage.Go("store", null, 0f, 0f, false);
+		_credits.pTitle = Stage.Add<s_Caption>("title", _store.transform).gameObject;
+		_credits.pName = Stage.Add<s_Caption>("name", _store.transform).gameObject;
 		_credits.anim = _credits.gameObject.AddComponent<Animation>();
-		_credits.buttonBack = U.Button("back", _credits, 5f, -4f, _credits, "Close");
+		_credits.buttonBack = Stage.Button("back", _credits, 5f, -4f, _credits, "Close");
 		_credits.gameObject.SetActive(false);
 		Host.Step(0.1f);
 
@@ -39,14 +39,14 @@ public class CreditsTests
 		Assert.Equal(1f, _credits.sTr.localPosition.y);
 
 		// Esc only once the open animation is over
-		U.Click(0f, 0f, "Cancel");
+		Stage.Click(0f, 0f, "Cancel");
 		Assert.True(_credits.gameObject.activeSelf);
 		_credits.OnShowEvent();
-		U.Click(0f, 0f, "Cancel");
+		Stage.Click(0f, 0f, "Cancel");
 		Assert.Equal((false, false, true), (_credits.gameObject.activeSelf, _credits.creditsObj.activeSelf, _menu.updateInput));
 
 		_credits.Open();
-		U.Click(5f, -4f);
+		Stage.Click(5f, -4f);
 		Assert.False(_credits.gameObject.activeSelf);
 	}
 }

@@ -8,33 +8,33 @@ public class LevelTests
 	// a location scene as the inspector sets it; the prefabs sit under an inactive object
 	static (s_Level, s_Game, AudioSource[]) Location()
 	{
-		U.Common();
-		U.Add<s_Audio>("Audio");
-		s_MusicAndAmbience _music = U.Add<s_MusicAndAmbience>("Music");
-		_music.tracks = new[] { U.Add<AudioSource>("track0", _music), U.Add<AudioSource>("track1", _music) };
-		s_Game _game = U.Add<s_Game>("Game");
-		_game.sDeck = U.Add<s_Deck>("Deck", _game, -5f, -3f);
-		_game.sWildCards = U.Add<s_WildCards>("Wild", _game, 3f, -3f);
-		_game.sGui = U.Add<s_Gui>("Gui");
-		_game.sGui.obj = U.Go("panel", _game.sGui, 0f, 0f, false);
-		_game.sGui.moneyCaption = U.Add<s_Caption>("money", _game.sGui);
-		_game.sGui.manaCaption = U.Add<s_Caption>("mana", _game.sGui);
-		s_Prefabs _prefabs = U.Add<s_Prefabs>("Prefabs");
-		GameObject _store = U.Go("store", _prefabs, 0f, 0f, false);
-		_prefabs.pGroup = U.Go("group", _store.transform);
+		Stage.Common();
+		Stage.Add<s_Audio>("Audio");
+		s_MusicAndAmbience _music = Stage.Add<s_MusicAndAmbience>("Music");
+		_music.tracks = new[] { Stage.Add<AudioSource>("track0", _music), Stage.Add<AudioSource>("track1", _music) };
+		s_Game _game = Stage.Add<s_Game>("Game");
+		_game.sDeck = Stage.Add<s_Deck>("Deck", _game, -5f, -3f);
+		_game.sWildCards = Stage.Add<s_WildCards>("Wild", _game, 3f, -3f);
+		_game.sGui = Stage.Add<s_Gui>("Gui");
+		_game.sGui.obj = Stage.Go("panel", _game.sGui, 0f, 0f, false);
+		_game.sGui.moneyCaption = Stage.Add<s_Caption>("money", _game.sGui);
+		_game.sGui.manaCaption = Stage.Add<s_Caption>("mana", _game.sGui);
+		s_Prefabs _prefabs = Stage.Add<s_Prefabs>("Prefabs");
+		GameObject _store = Stage.Go("store", _prefabs, 0f, 0f, false);
+		_prefabs.pGroup = Stage.Go("group", _store.transform);
 		_prefabs.pGroup.AddComponent<s_Group>();
-		s_LevelCard _card = U.Add<s_LevelCard>("card", _store.transform);
+		s_LevelCard _card = Stage.Add<s_LevelCard>("card", _store.transform);
 		_card.faceRend = _card.gameObject.AddComponent<SpriteRenderer>();
-		_card.freezedRend_front = U.Add<SpriteRenderer>("frost", _card);
-		_card.freezedRend_back = U.Add<SpriteRenderer>("frostBack", _card);
-		_card.webRend = U.Add<SpriteRenderer>("web", _card);
-		_card.lightRend = U.Add<SpriteRenderer>("light", _card);
+		_card.freezedRend_front = Stage.Add<SpriteRenderer>("frost", _card);
+		_card.freezedRend_back = Stage.Add<SpriteRenderer>("frostBack", _card);
+		_card.webRend = Stage.Add<SpriteRenderer>("web", _card);
+		_card.lightRend = Stage.Add<SpriteRenderer>("light", _card);
 		_card.lightRend.color = new Color(1f, 1f, 1f, 0f);
-		_card.numberTxt = U.Add<TMPro.TextMeshPro>("number", _card);
+		_card.numberTxt = Stage.Add<TMPro.TextMeshPro>("number", _card);
 		_prefabs.pLevelCard = _card.gameObject;
-		_prefabs.spider.spider = U.Add<s_Spider>("spider", _store.transform).gameObject;
+		_prefabs.spider.spider = Stage.Add<s_Spider>("spider", _store.transform).gameObject;
 		_prefabs.suitsSprites.suits = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
-		s_Level _level = U.Add<s_Level>("Level");
+		s_Level _level = Stage.Add<s_Level>("Level");
 		_level.tr = _level.transform;
 		return (_level, _game, _music.tracks);
 	}
@@ -47,12 +47,12 @@ public class LevelTests
 	// the level on screen, its start animations over
 	static (s_Level, s_Game, s_LevelCard[], s_LevelCard[]) Started()
 	{
-		U.Reset();
+		Stage.Reset();
 		s_Player.New("Anna", string.Empty);
 		s_Player.saveData.tutorial = false;
 		var (_level, _game, _) = Location();
 		_level.Load(0, 0);
-		U.Steps(40);
+		Stage.Steps(40);
 		s_LevelCard[][] _cards = Cards(_level);
 		return (_level, _game, _cards[0], _cards[1]);
 	}
@@ -62,7 +62,7 @@ public class LevelTests
 	{
 		foreach (bool _tutorial in new[] { false, true })
 		{
-			U.Reset();
+			Stage.Reset();
 			s_Player.New("Anna", string.Empty);
 			s_Player.saveData.tutorial = _tutorial;
 			s_Player.saveData.difficulty = _tutorial ? 2 : 0;
@@ -135,7 +135,7 @@ public class LevelTests
 			(_a.cardInfo.kind, _a.cardInfo.number, _a.cardInfo.locked, _b.cardInfo.kind, _b.cardInfo.number) = (iA, iNumberA, iLockedA, iB, 3);
 			_level.CheckForSkipedMove();
 			var _hints = (_a.transform.localScale.x > 1.0001f, _b.transform.localScale.x > 1.0001f, _b.lightRend.color.a > 0f);
-			U.Steps(10);
+			Stage.Steps(10);
 			return _hints;
 		}
 		_top.cardInfo.number = 8;
@@ -214,7 +214,7 @@ public class LevelTests
 		Assert.Equal((true, true, 1f), (_g1[0].cardInfo.wrapped, _g1[0].webRend.gameObject.activeSelf, _g1[0].webRend.color.a));
 		_level.WrapAllCards();
 		Assert.True(_g1[0].webRend.color.a < 0.5f);
-		U.Steps(10);
+		Stage.Steps(10);
 		Assert.Equal(1f, _g1[0].webRend.color.a);
 
 		// opened wild cards go to the wild slots; the card under one turns
@@ -223,15 +223,15 @@ public class LevelTests
 		Assert.Equal(new[] { 3 }, s_Player.saveData.data[0].wildCards);
 		Assert.Equal(3, Assert.Single(_game.sWildCards.cards).cardInfo.number);
 		Assert.True(_g1[1].Clickable && _g1[1].isRotating);
-		U.Steps(10);
+		Stage.Steps(10);
 		Assert.Equal((false, TCardStatus.Opened), (_b.gameObject.activeSelf, _g1[1].status));
 
 		// the finish sends each card off, a group's cards 0.35 s apart
 		Vector3 _home = _g0[2].transform.position;
 		_level.FinishLevelCardsAnim();
-		U.Steps(5);
+		Stage.Steps(5);
 		Assert.True(_g0[0].transform.position.y > 1.5f && _g0[2].transform.position == _home);
-		U.Steps(30);
+		Stage.Steps(30);
 		Assert.Equal(0, _level.GetLevelCardsLeft());
 	}
 }

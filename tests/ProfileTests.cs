@@ -10,40 +10,40 @@ public class ProfileTests
 	// the main menu's profile dialog, as the inspector sets it
 	static (s_ChoosePlayer, s_Message, s_EnterName, s_MainMenu) Menu()
 	{
-		U.Common();
-		U.Add<s_Audio>("Audio");
-		s_CommonPrefabs _prefabs = U.Add<s_CommonPrefabs>("Prefabs");
-		_prefabs.pNewAward = U.Add<s_Awards>("award", U.Go("prefabs", null, 0f, 0f, false).transform).gameObject;
-		s_MainMenu _menu = U.Add<s_MainMenu>("Menu");
-		_menu.welcomeCaption = U.Add<s_Caption>("welcome", _menu);
-		s_EnterName _enter = _menu.sEnterName = U.Add<s_EnterName>("EnterName");
-		_enter.obj = U.Go("panel", _enter, 0f, 0f, false);
-		_enter.nameCaption = U.Add<s_Caption>("name", _enter.obj.transform);
-		_enter.buttonOk = U.Box(U.Go("ok", _enter, 10f, -5f).transform, 1f, 1f).gameObject;
+		Stage.Common();
+		Stage.Add<s_Audio>("Audio");
+		s_CommonPrefabs _prefabs = Stage.Add<s_CommonPrefabs>("Prefabs");
+		_prefabs.pNewAward = Stage.Add<s_Awards>("award", Stage.Go("prefabs", null, 0f, 0f, false).transform).gameObject;
+		s_MainMenu _menu = Stage.Add<s_MainMenu>("Menu");
+		_menu.welcomeCaption = Stage.Add<s_Caption>("welcome", _menu);
+		s_EnterName _enter = _menu.sEnterName = Stage.Add<s_EnterName>("EnterName");
+		_enter.obj = Stage.Go("panel", _enter, 0f, 0f, false);
+		_enter.nameCaption = Stage.Add<s_Caption>("name", _enter.obj.transform);
+		_enter.buttonOk = Stage.Box(Stage.Go("ok", _enter, 10f, -5f).transform, 1f, 1f).gameObject;
 
-		s_ChoosePlayer _cp = U.Add<s_ChoosePlayer>("ChoosePlayer");
+		s_ChoosePlayer _cp = Stage.Add<s_ChoosePlayer>("ChoosePlayer");
 		_cp.tag = "ChoosePlayer";
-		U.Box(_cp, 8f, 8f);
+		Stage.Box(_cp, 8f, 8f);
 		_cp.sAlpha = _cp.gameObject.AddComponent<s_Alpha>();
 		_cp.objTr = _cp.transform;
-		_cp.shadowRend = U.Add<SpriteRenderer>("shadow");
-		_cp.titleCaption = U.Add<s_Caption>("title", _cp);
+		_cp.shadowRend = Stage.Add<SpriteRenderer>("shadow");
+		_cp.titleCaption = Stage.Add<s_Caption>("title", _cp);
 		_cp.namesText = new s_Caption[11];
-		for (int i = 0; i < 11; i++) _cp.namesText[i] = U.Add<s_Caption>("line", _cp, 0f, 2.2f - 0.4f * i);
-		_cp.sBtn_choose = U.Button("choose", _cp, -2f, -3f, _cp, "ChooseCurrent");
-		_cp.sBtn_create = U.Button("create", _cp, 0f, -3f, _cp, "CreateNew");
-		_cp.sBtn_delete = U.Button("delete", _cp, 2f, -3f, _cp, "DeleteCurrent");
-		_cp.lightObj = U.Go("light", _cp);
+		for (int i = 0; i < 11; i++) _cp.namesText[i] = Stage.Add<s_Caption>("line", _cp, 0f, 2.2f - 0.4f * i);
+		_cp.sBtn_choose = Stage.Button("choose", _cp, -2f, -3f, _cp, "ChooseCurrent");
+		_cp.sBtn_create = Stage.Button("create", _cp, 0f, -3f, _cp, "CreateNew");
+		_cp.sBtn_delete = Stage.Button("delete", _cp, 2f, -3f, _cp, "DeleteCurrent");
+		_cp.lightObj = Stage.Go("light", _cp);
 		_cp.lightTr = _cp.lightObj.transform;
-		_cp.scrollButton = U.Button("scroll", _cp, 3.5f, 1f, null, "");
-		_cp.sVertTb = U.Add<s_VerticalTrackBar>("trackbar", _cp, 3.5f, 0f);
+		_cp.scrollButton = Stage.Button("scroll", _cp, 3.5f, 1f, null, "");
+		_cp.sVertTb = Stage.Add<s_VerticalTrackBar>("trackbar", _cp, 3.5f, 0f);
 		_cp.sVertTb.tag = "Trackbar";
 		_cp.sVertTb.thumb = _cp.scrollButton.transform;
-		U.Box(_cp.sVertTb, 0.5f, 2f);
+		Stage.Box(_cp.sVertTb, 0.5f, 2f);
 		_cp.rect = new Rect(-3f, -2f, 3f, 2.4f);
 		(_cp.defaultColor, _cp.lightedColor, _cp.chosenColor) = (Color.white, new Color(1f, 1f, 0f), new Color(0f, 1f, 0f));
 		_cp.gameObject.SetActive(false);
-		return (_cp, U.Message(), _enter, _menu);
+		return (_cp, Stage.Message(), _enter, _menu);
 	}
 
 	// the height of a visible line's middle
@@ -52,39 +52,39 @@ public class ProfileTests
 	[Fact]
 	public void TheProfileDialogCreatesChoosesScrollsAndDeletesProfiles()
 	{
-		U.Reset();
+		Stage.Reset();
 		var (_cp, _msg, _enter, _menu) = Menu();
 		Host.Step(0.1f);
 		_cp.Open();
-		U.Steps(10);
+		Stage.Steps(10);
 		Assert.DoesNotContain(_cp.namesText, t => t.gameObject.activeSelf);
 		Assert.True(_cp.sBtn_choose.Disabled && _cp.sBtn_delete.Disabled);
 
 		// no closing without a profile, by Esc or a click outside
-		U.Click(0f, 0f, "Cancel");
+		Stage.Click(0f, 0f, "Cancel");
 		Assert.Equal(Text(TMessageName.NoProfiles), _msg.caption.text);
-		U.Click(22f, 0f);
+		Stage.Click(22f, 0f);
 		Assert.Null(s_Message.instance);
-		U.Click(30f, 30f);
+		Stage.Click(30f, 30f);
 		Assert.NotNull(s_Message.instance);
-		U.Click(0f, 0f, "Cancel");
+		Stage.Click(0f, 0f, "Cancel");
 		Assert.True(_cp.gameObject.activeSelf && !_msg.obj.activeSelf);
 
 		// create: a default name, then one typed; an empty one is not taken
-		U.Click(0f, -3f);
+		Stage.Click(0f, -3f);
 		Assert.Equal("Player", _enter.nameCaption.text);
 		Host.Type("\n");
 		Host.Step(0.1f);
-		Assert.Single(Directory.GetFiles(U.SavesDir, "*.sav"));
+		Assert.Single(Directory.GetFiles(Stage.SavesDir, "*.sav"));
 		Assert.Equal(("Welcome, Player!", "Player"), (_menu.welcomeCaption.text, _cp.namesText[0].text));
-		U.Click(0f, -3f);
+		Stage.Click(0f, -3f);
 		Assert.Equal("Player 1", _enter.nameCaption.text);
 		Host.Type("\b\b\b\b\b\b\b\b\n");
 		Host.Step(0.1f);
 		Assert.True(_enter.obj.activeSelf);
 		Host.Type("Anna!");
 		Host.Step(0.1f);
-		U.Click(10f, -5f);
+		Stage.Click(10f, -5f);
 		Assert.False(_enter.obj.activeSelf);
 		Assert.Equal(2, _cp.names.Count);
 
@@ -92,16 +92,16 @@ public class ProfileTests
 		s_Player.saveData.awards[0] = 1;
 		s_SaveData.SaveCurrentProfile();
 		int _line = _cp.names.IndexOf("Anna");
-		U.Click(0f, LineY(_line));
+		Stage.Click(0f, LineY(_line));
 		Host.Step(0.1f);
 		Assert.Equal((_cp.chosenColor, 13f), (_cp.namesText[_line].color, _cp.namesText[_line].fontSize));
 		Assert.False(_cp.sBtn_choose.Disabled || _cp.sBtn_delete.Disabled);
 		s_Player.saveData = null;
-		U.Click(0f, LineY(_line));
+		Stage.Click(0f, LineY(_line));
 		Assert.Equal("Anna", s_Player.saveData.playerName);
 		Assert.Equal(s_Player.saveData.fileName, PlayerPrefs.GetString("lastProfile", ""));
 		Assert.False(_menu.updateInput);
-		U.Steps(10);
+		Stage.Steps(10);
 		Assert.False(_cp.gameObject.activeSelf);
 		Assert.True(_menu.updateInput);
 		Assert.Equal(2, s_Player.saveData.awards[0]);
@@ -111,17 +111,17 @@ public class ProfileTests
 		Assert.True(_cp.scrollButton.Disabled);
 		for (int i = 0; i < 10; i++) s_SaveData.CreateNewProfile("P" + i);
 		_cp.Open();
-		U.Steps(10);
+		Stage.Steps(10);
 		Assert.False(_cp.scrollButton.Disabled);
-		U.Click(3.5f, -1f);
+		Stage.Click(3.5f, -1f);
 		Assert.Equal(_cp.names[1], _cp.namesText[0].text);
 
 		// delete asks first
 		string _name = _cp.names[1], _file = s_SaveData.profiles[1].file;
-		U.Click(0f, LineY(0));
-		U.Click(2f, -3f);
+		Stage.Click(0f, LineY(0));
+		Stage.Click(2f, -3f);
 		Assert.Equal(Text(TMessageName.DeleteProfile), _msg.caption.text);
-		U.Click(20f, 0f);
+		Stage.Click(20f, 0f);
 		Assert.False(File.Exists(_file));
 		Assert.Equal((11, -1), (_cp.names.Count, _cp.chosenProfile));
 		Assert.DoesNotContain(_name, _cp.names);
@@ -129,7 +129,7 @@ public class ProfileTests
 		// fifteen profiles at most
 		for (int i = 0; i < 4; i++) s_SaveData.CreateNewProfile("Q" + i);
 		s_SaveData.LoadProfilesList();
-		U.Click(0f, -3f);
+		Stage.Click(0f, -3f);
 		Assert.Equal(Text(TMessageName.ProfilesCount), _msg.caption.text);
 		Assert.False(_enter.obj.activeSelf);
 	}
@@ -137,8 +137,8 @@ public class ProfileTests
 	[Fact]
 	public void SaveDataRoundTripsGrowsOldSavesAndReportsBadOrMissingFiles()
 	{
-		U.Reset();
-		s_Message _msg = U.Message();
+		Stage.Reset();
+		s_Message _msg = Stage.Message();
 		Host.Step(0.1f);
 		s_SaveData.CreateNewProfile("Anna");
 		string _file = s_Player.saveData.fileName;
@@ -157,7 +157,7 @@ public class ProfileTests
 		// a profile never saved gets a file of its own
 		s_Player.New("Bob", string.Empty);
 		s_SaveData.SaveCurrentProfile();
-		Assert.Equal(2, Directory.GetFiles(U.SavesDir, "*.sav").Length);
+		Assert.Equal(2, Directory.GetFiles(Stage.SavesDir, "*.sav").Length);
 		Assert.Equal(s_SaveData.lastProfile, PlayerPrefs.GetString("lastProfile", ""));
 
 		File.WriteAllText(_file, "not a profile");
@@ -165,7 +165,7 @@ public class ProfileTests
 		Assert.Equal(Text(TMessageName.BadProfile), _msg.caption.text);
 		s_SaveData.LoadProfilesList();
 		Assert.Equal("Bob", Assert.Single(s_SaveData.profiles).name);
-		U.Click(0f, 0f, "Cancel");
+		Stage.Click(0f, 0f, "Cancel");
 		Assert.Null(s_SaveData.LoadProfileData(_file + ".gone", true));
 		Assert.Equal(Text(TMessageName.ProfileNotFound), _msg.caption.text);
 	}

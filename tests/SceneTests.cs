@@ -7,17 +7,17 @@ public class SceneTests
 	[Fact]
 	public void ChangeSceneFadesOutThenLoadsTheTargetThroughTheLoadingScreen()
 	{
-		U.Reset();
-		s_Common _common = U.Common();
-		s_MusicAndAmbience _music = U.Add<s_MusicAndAmbience>("Music");
+		Stage.Reset();
+		s_Common _common = Stage.Common();
+		s_MusicAndAmbience _music = Stage.Add<s_MusicAndAmbience>("Music");
 		AudioSource _track = _music.gameObject.AddComponent<AudioSource>();
 		_music.tracks = new[] { _track };
 		var _scenes = new List<string>();
 		s_Loading _loading = null;
-		Host.sceneLoaded = s => { _scenes.Add(s); if (s == "Loading") _loading = U.Loading(); };
+		Host.sceneLoaded = s => { _scenes.Add(s); if (s == "Loading") _loading = Stage.Loading(); };
 		Host.Step(0.1f);
 		_music.StartPlaying();
-		U.Steps(10);
+		Stage.Steps(10);
 		float _volume = _track.volume;
 		Assert.True(_volume > 0f);
 
@@ -60,7 +60,7 @@ public class SceneTests
 		{
 			s_Common.debugLanguage = _language;
 			Application.systemLanguage = _system;
-			s_Loading _l = U.Loading();
+			s_Loading _l = Stage.Loading();
 			Host.Step(0.1f);
 			Assert.Equal((_ru, !_ru), (_l.ruLogo.activeSelf, _l.enLogo.activeSelf));
 		}
@@ -70,16 +70,16 @@ public class SceneTests
 		// a fade in from black hides its renderer at the end
 		_common.sFade.FadeIn(2f);
 		Assert.Equal(1f, _common.sFade.fadeRend.color.a);
-		U.Steps(3);
+		Stage.Steps(3);
 		Assert.Equal(0.4f, _common.sFade.fadeRend.color.a, 3);
-		U.Steps(3);
+		Stage.Steps(3);
 		Assert.False(_common.sFade.fadeRend.gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void SettingsAndHelpersFollowTheirRules()
 	{
-		U.Reset();
+		Stage.Reset();
 		s_SaveData.LoadCommonData();
 		Assert.Equal((0.65f, 0.9f, true, false), (s_SaveData.music, s_SaveData.sfx, s_SaveData.fullscreen, s_SaveData.cursor));
 		(s_SaveData.music, s_SaveData.sfx, s_SaveData.fullscreen, s_SaveData.cursor) = (0.125f, 1f, false, true);
@@ -100,8 +100,8 @@ public class SceneTests
 		Assert.Equal((1920, 1080, true, SleepTimeout.NeverSleep), (Screen.width, Screen.height, Screen.fullScreen, Screen.sleepTimeout));
 
 		// the game's cursor or the system's
-		s_Cursor _cursor = U.Add<s_Cursor>("Cursor");
-		_cursor.obj = U.Go("sprite", _cursor, 0f, 0f, false);
+		s_Cursor _cursor = Stage.Add<s_Cursor>("Cursor");
+		_cursor.obj = Stage.Go("sprite", _cursor, 0f, 0f, false);
 		Host.Step(0.1f);
 		Host.mousePosition = new Vector3(3f, 4f, 0f);
 		s_Common.ChangeCursor(true);
@@ -117,17 +117,17 @@ public class SceneTests
 		Assert.False(s_Common.inputIsBlocked || s_Common.isTutorialNow);
 
 		// the first button of a template, null slots skipped
-		s_CommonPrefabs _prefabs = U.Add<s_CommonPrefabs>("Prefabs");
-		s_Button _a = U.Add<s_Button>("a", _prefabs), _b = U.Add<s_Button>("b", _prefabs), _c = U.Add<s_Button>("c", _prefabs);
+		s_CommonPrefabs _prefabs = Stage.Add<s_CommonPrefabs>("Prefabs");
+		s_Button _a = Stage.Add<s_Button>("a", _prefabs), _b = Stage.Add<s_Button>("b", _prefabs), _c = Stage.Add<s_Button>("c", _prefabs);
 		_a.template = 100;
 		_prefabs.pButtonsDefault = new[] { null, _a, _b, _c };
 		Assert.Same(_b, _prefabs.GetButtonIndex(250));
 		Assert.Null(_prefabs.GetButtonIndex(7));
 
 		// a text with its shadow
-		s_Text_SM2 _text = U.Add<s_Text_SM2>("Text");
-		_text.txtObj = U.Add<TMPro.TextMeshPro>("txt", _text);
-		_text.txtObj_shadow = U.Add<TMPro.TextMeshPro>("shadow", _text);
+		s_Text_SM2 _text = Stage.Add<s_Text_SM2>("Text");
+		_text.txtObj = Stage.Add<TMPro.TextMeshPro>("txt", _text);
+		_text.txtObj_shadow = Stage.Add<TMPro.TextMeshPro>("shadow", _text);
 		_text.txtObj.color = new Color(1f, 0f, 0f, 0.8f);
 		_text.txtObj_shadow.color = new Color(0f, 0f, 0f, 0.5f);
 		Host.Step(0.1f);

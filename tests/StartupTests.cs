@@ -7,13 +7,13 @@ public class StartupTests
 	[Fact]
 	public void StartUpSetsTheScreenThenShowsTheSplashOrLoadsTheMenu()
 	{
-		U.Reset();
+		Stage.Reset();
 		var _scenes = new List<string>();
 		Host.sceneLoaded = s => _scenes.Add(s);
 		PlayerPrefs.SetInt("fullscreen", 0);
 		Host.RunInitializeOnLoadMethods(typeof(s_Common).Assembly);
-		U.Common();
-		U.Add<s_ChangeResolution>("Resolution");
+		Stage.Common();
+		Stage.Add<s_ChangeResolution>("Resolution");
 		Host.Step(0.1f);
 
 		Assert.Equal(new[] { "SplashScreen" }, _scenes);
@@ -26,12 +26,12 @@ public class StartupTests
 		SystemInfo.graphicsShaderLevel = 20;
 		PlayerPrefs.SetInt("fullscreen", 1);
 		s_SaveData.LoadCommonData();
-		Host.sceneLoaded = s => { _scenes.Add(s); if (s == "Loading") U.Loading(); };
-		U.Add<s_ChangeResolution>("Resolution");
-		U.Steps(2);
+		Host.sceneLoaded = s => { _scenes.Add(s); if (s == "Loading") Stage.Loading(); };
+		Stage.Add<s_ChangeResolution>("Resolution");
+		Stage.Steps(2);
 		Assert.Equal(new[] { "Loading" }, _scenes);
 		Object.FindObjectOfType<s_Loading>().FinishFadeIn();
-		U.Steps(30);
+		Stage.Steps(30);
 		SystemInfo.graphicsShaderLevel = 50;
 
 		Assert.Equal(new[] { "Loading", "MainMenu" }, _scenes);

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-static class U
+static class Stage
 {
 	static readonly List<GameObject> made = new List<GameObject>();
 
