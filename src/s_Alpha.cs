@@ -31,6 +31,11 @@ public class s_Alpha : MonoBehaviour {
 		}
 	}
 
+	// iComponent's alpha with the panel fully shown
+	public void SetStartAlpha(Component iComponent, float iAlpha) {
+		startAlphas[iComponent] = iAlpha;
+	}
+
 	// start alphas are read once for each; ones already known keep theirs
 	void Initialize() {
 		foreach (SpriteRenderer _rend in GetComponentsInChildren<SpriteRenderer>(true)) {

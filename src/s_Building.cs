@@ -29,8 +29,7 @@ public class s_Building : MonoBehaviour {
 		}
 
 		s_BuildingScreen.instance.SaveAllBuildings();
-		// the screen comes back first, so its buttons are found for the check
+		// the screen's IShow checks for a completed location once input is free
 		s_BuildingScreen.instance.Show();
-		s_BuildingScreen.instance.CheckForBuildingComplete();
 	}
 }

@@ -27,9 +27,13 @@ public class s_Button : MonoBehaviour {
 		}
 		set {
 			disabled = value;
-			// dimmed while disabled
+			// dimmed while disabled, also through the fades of the panel around
 			if (rend != null) {
 				rend.color = new Color(1f, 1f, 1f, disabled ? 0.5f : 1f);
+				s_Alpha _alpha = GetComponentInParent<s_Alpha>();
+				if (_alpha != null) {
+					_alpha.SetStartAlpha(rend, rend.color.a);
+				}
 			}
 		}
 	}

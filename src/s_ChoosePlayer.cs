@@ -255,7 +255,7 @@ public class s_ChoosePlayer : MonoBehaviour {
 		UpdatePageLines(0);
 	}
 
-	void UpdateButtons() {
+	public void UpdateButtons() {
 		// select
 		sBtn_choose.Disabled = (chosenProfile==-1);
 

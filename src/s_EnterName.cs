@@ -58,7 +58,12 @@ public class s_EnterName : MonoBehaviour {
 		s_SaveData.CreateNewProfile(playerName);
 		s_MainMenu.instance.SetWelcomeName(playerName);
 		s_SaveData.LoadProfilesList();
-		s_ChoosePlayer.instance.GenerateProfilesList();
+		// the list stands as after a delete: nothing chosen, from the top
+		s_ChoosePlayer _cp = s_ChoosePlayer.instance;
+		_cp.GenerateProfilesList();
+		_cp.chosenProfile = -1;
+		_cp.sVertTb.Init();
+		_cp.UpdateButtons();
 		return true;
 	}
 }

@@ -44,7 +44,7 @@ public class s_Group : MonoBehaviour {
 	IEnumerator ITurn(s_LevelCard iCard) {
 		iCard.isRotating = true;
 		Transform _tr = iCard.transform;
-		Vector3 _scale = _tr.localScale;
+		Vector3 _scale = iCard.startScale;
 		float t = 0f;
 		while (t < 1f) {
 			t += Time.deltaTime * s_Const.cardRotateSpeed;

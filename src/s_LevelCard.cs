@@ -18,6 +18,8 @@ public class s_LevelCard : MonoBehaviour {
 	public SpriteRenderer freezedRend_front, freezedRend_back, webRend;
 	public TMPro.TextMeshPro numberTxt;
 	public Sprite backSprite;
+	// the size on the table, which hints and turns come back to
+	public Vector3 startScale;
 
 	bool clickable;
 	Vector3 startPos;
@@ -74,6 +76,7 @@ public class s_LevelCard : MonoBehaviour {
 	}
 
 	public void InitializeLevelCard() {
+		startScale = transform.localScale;
 		UpdateCard();
 		s_Level.instance.startAnimCardsCount++;
 	}
@@ -114,7 +117,7 @@ public class s_LevelCard : MonoBehaviour {
 
 	// the hint: a short pulse, lit with iLight
 	public IEnumerator ISkipedAnim(bool iLight) {
-		Vector3 _scale = transform.localScale;
+		Vector3 _scale = startScale;
 		float t = 0f;
 		while (t < 1f) {
 			t += Time.deltaTime * s_Const.cardLightOnSpeed;

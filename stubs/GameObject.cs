@@ -94,6 +94,17 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 
+		// this object's or the nearest parent's
+		public T GetComponentInParent<T>()
+		{
+			for (Transform _tr = transform; _tr != null; _tr = _tr.parent)
+			{
+				T _c = _tr.gameObject.GetComponent<T>();
+				if (_c != null) return _c;
+			}
+			return default(T);
+		}
+
 		// this object and its children, depth first; active ones only unless asked
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{

@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal static AsyncOperation asyncLoad;
 		internal static string pendingScene;
 		internal static int frame;
-		internal static HashSet<string> buttons = new HashSet<string>(), nextButtons = new HashSet<string>();
+		internal static HashSet<string> buttons = new HashSet<string>(), nextButtons = new HashSet<string>(), held = new HashSet<string>();
 		internal static string typed = string.Empty, nextTyped = string.Empty;
 
 		public static Vector3 mousePosition;
@@ -39,6 +39,11 @@ namespace UnityEngine
 
 		// a button pressed, or text typed, in the next frame
 		public static void Press(string iButton) { nextButtons.Add(iButton); }
+
+		// a button pressed in the next frame and held down until released
+		public static void Hold(string iButton) { nextButtons.Add(iButton); held.Add(iButton); }
+
+		public static void Release(string iButton) { held.Remove(iButton); }
 
 		public static void Type(string iText) { nextTyped += iText; }
 
@@ -152,7 +157,7 @@ namespace UnityEngine
 
 		public static bool GetButtonDown(string buttonName) { return Host.buttons.Contains(buttonName); }
 
-		public static bool GetButton(string buttonName) { return Host.buttons.Contains(buttonName); }
+		public static bool GetButton(string buttonName) { return Host.buttons.Contains(buttonName) || Host.held.Contains(buttonName); }
 	}
 
 	public static class Time

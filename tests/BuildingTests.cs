@@ -103,9 +103,10 @@ public class BuildingTests
 		Assert.Equal(new Vector3(0f, -1f, 0f), _bs.buildButtons[2].transform.position);
 		Assert.Equal(6, _bs.GetLowestBuildingPrice());
 		Stage.Click(0f, -1f);
-		Stage.Steps(35);
+		Stage.Steps(45);
 		Assert.True(s_Player.saveData.data[0].locationsCompleted[0]);
 		Assert.Equal(s_TextData.messages[(int)TMessageName.LocationComplete].text, _msg.caption.text);
+		Assert.True(s_Common.inputIsBlocked && _msg.obj.activeSelf);
 		Assert.Equal(99999, _bs.GetLowestBuildingPrice());
 		Assert.False(_bs.buildButtons[2].gameObject.activeSelf);
 

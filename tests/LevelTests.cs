@@ -140,6 +140,8 @@ public class LevelTests
 		}
 		_top.cardInfo.number = 8;
 		Assert.Equal((true, true, true), Hints(TCardKind.Default, 9, TCardKind.Wild));
+		_level.CheckForSkipedMove(); Host.Step(0.1f); _level.CheckForSkipedMove(); Stage.Steps(10);
+		Assert.Equal(1f, _b.transform.localScale.x);
 		Assert.Equal((false, true, false), Hints(TCardKind.Default, 3, TCardKind.Key, 1));
 		Assert.Equal((true, true, true), Hints(TCardKind.Fire, 3, TCardKind.Torch));
 		Assert.Equal((false, false, false), Hints(TCardKind.Fire, 3, TCardKind.Key));

@@ -112,9 +112,17 @@ public class ProfileTests
 		for (int i = 0; i < 10; i++) s_SaveData.CreateNewProfile("P" + i);
 		_cp.Open();
 		Stage.Steps(10);
-		Assert.False(_cp.scrollButton.Disabled);
-		Stage.Click(3.5f, -1f);
-		Assert.Equal(_cp.names[1], _cp.namesText[0].text);
+		Assert.Equal((false, 1f), (_cp.scrollButton.Disabled, _cp.scrollButton.rend.color.a));
+		// a drag held down the trackbar, let go beside the dialog
+		Host.Hold("Fire1");
+		foreach (float _y in new[] { 0.9f, -1f, -1.1f })
+		{
+			Host.mousePosition = new Vector3(_y < -1f ? 4.5f : 3.5f, _y, 0f);
+			Host.Step(0.1f);
+		}
+		Host.Release("Fire1");
+		Host.Step(0.1f);
+		Assert.Equal((true, _cp.names[1]), (_cp.gameObject.activeSelf, _cp.namesText[0].text));
 
 		// delete asks first
 		string _name = _cp.names[1], _file = s_SaveData.profiles[1].file;
@@ -126,8 +134,15 @@ public class ProfileTests
 		Assert.Equal((11, -1), (_cp.names.Count, _cp.chosenProfile));
 		Assert.DoesNotContain(_name, _cp.names);
 
+		// a create stands the list as a delete does
+		Stage.Click(0f, LineY(0));
+		Stage.Click(0f, -3f);
+		Host.Type("\n");
+		Host.Step(0.1f);
+		Assert.Equal((12, -1, true, false), (_cp.names.Count, _cp.chosenProfile, _cp.sBtn_choose.Disabled, _cp.scrollButton.Disabled));
+
 		// fifteen profiles at most
-		for (int i = 0; i < 4; i++) s_SaveData.CreateNewProfile("Q" + i);
+		for (int i = 0; i < 3; i++) s_SaveData.CreateNewProfile("Q" + i);
 		s_SaveData.LoadProfilesList();
 		Stage.Click(0f, -3f);
 		Assert.Equal(Text(TMessageName.ProfilesCount), _msg.caption.text);
