@@ -163,8 +163,6 @@ public class s_ChoosePlayer : MonoBehaviour {
 								// row loads it and closes.
 								if (chosenProfile==(minLine+curLine)) {
 									ChooseCurrent();
-
-									Close();
 								} else {
 									// chosenProfile is an index into the full names list, not a
 									// visible row.

@@ -80,17 +80,25 @@ public class s_Fade : MonoBehaviour
     }
 
     /// <summary>
-    /// An empty newScene means a plain fade with no scene change.
+    /// An empty newScene means a plain fade with no scene change: the overlay stays opaque until a
+    /// FadeIn. With a scene change it hides once the new scene has started.
     /// </summary>
     void OnHide()
     {
-        fadeRend.gameObject.SetActive(false);
+        fadeRend.color = new Color(1f, 1f, 1f, 1f);
         if (newScene != string.Empty)
         {
             s_Loading.ChangeScene(newScene);
+            StartCoroutine(HideNextFrame());
         }
         // Restores normal time in case the game was paused before the switch.
         Time.timeScale = 1f;
         newScene = string.Empty;
+    }
+
+    IEnumerator HideNextFrame()
+    {
+        yield return null;
+        fadeRend.gameObject.SetActive(false);
     }
 }

@@ -838,7 +838,7 @@ public class s_Level : MonoBehaviour {
 	// return random int from 2 to 14, 14 - A
 	public int GetRandomProperNum() {
 		// init by random
-		int _num = UnityEngine.Random.Range(2, 14);
+		int _num = UnityEngine.Random.Range(2, 15);
 
 		List<s_LevelCard> _list = GetOpenedSimpleCards(null);
 		F.Shuffle(ref _list);
@@ -935,8 +935,8 @@ public class s_Level : MonoBehaviour {
 		TextAsset _tFile = Resources.Load(_resPath) as TextAsset;
 
 		// BinaryFormatter reads from the same stream. The reader is never used, and the stream is
-		// closed on success and on failure alike.
-		Stream _stream = new MemoryStream(_tFile.bytes);
+		// closed on success and on failure alike. A missing file reads as empty and fails below.
+		Stream _stream = new MemoryStream(_tFile != null ? _tFile.bytes : new byte[0]);
 		BinaryReader _reader = new BinaryReader(_stream);
 		var _bFormatter = new BinaryFormatter();
 		try {

@@ -65,6 +65,7 @@ public class s_SaveData : MonoBehaviour
         if (File.Exists(iFile))
         {
             BinaryFormatter b = new BinaryFormatter();
+            b.Binder = new SaveDataBinder();
             FileStream fs2 = File.Open(iFile, FileMode.Open);
 
             try

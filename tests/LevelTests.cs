@@ -185,7 +185,7 @@ public class LevelTests
 			Assert.Equal(_expected, Enumerable.Range(0, 60).Select(i => _level.GetRandomProperNum()).Distinct().OrderBy(n => n));
 		}
 		_a.cardInfo.kind = TCardKind.Key;
-		Assert.All(Enumerable.Range(0, 60), i => Assert.InRange(_level.GetRandomProperNum(), 2, 13));
+		Assert.All(Enumerable.Range(0, 60), i => Assert.InRange(_level.GetRandomProperNum(), 2, 14));
 
 		// undo snapshots bring states back
 		List<TUndoBlocked> _blocked = _level.GetBlockedCards();

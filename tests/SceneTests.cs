@@ -36,8 +36,11 @@ public class SceneTests
 		Assert.Equal(new[] { "Loading" }, _scenes);
 		Assert.False(s_Common.inputIsBlocked);
 		Assert.Equal(1f, Time.timeScale);
+		// the overlay stays opaque until the Loading scene has started
+		Assert.Equal((true, 1f), (_common.sFade.fadeRend.gameObject.activeSelf, _common.sFade.fadeRend.color.a));
 
 		Host.Step(0.1f);
+		Assert.True(_loading.fadeRect.activeSelf && !_common.sFade.fadeRend.gameObject.activeSelf);
 		Assert.True(_track.volume < _volume);
 		Assert.True(_loading.enLogo.activeSelf && !_loading.ruLogo.activeSelf);
 		Assert.Equal(("Loading", "1.1"), (_loading.loadingTxt.text, _loading.versionTxt.text));
@@ -67,7 +70,10 @@ public class SceneTests
 		s_Common.debugLanguage = "ru";
 		Application.systemLanguage = SystemLanguage.English;
 
-		// a fade in from black hides its renderer at the end
+		// a plain fade-out stays black, and a fade in from black hides its renderer at the end
+		_common.sFade.FadeOut(2f, false);
+		Stage.Steps(6);
+		Assert.Equal((true, 1f, 2), (_common.sFade.fadeRend.gameObject.activeSelf, _common.sFade.fadeRend.color.a, _scenes.Count));
 		_common.sFade.FadeIn(2f);
 		Assert.Equal(1f, _common.sFade.fadeRend.color.a);
 		Stage.Steps(3);
