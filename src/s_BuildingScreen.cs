@@ -119,7 +119,7 @@ public class s_BuildingScreen : MonoBehaviour {
 		List<int> listIdxBtnVisibles = new List<int>();
 		for( int i=0; i< count; ++i)
 		{
-			if( findButntons[i].gameObject.activeSelf == true)
+			if( findButntons[i].gameObject.activeSelf)
 			{
 				numBtnsVisible++;
 				listIdxBtnVisibles.Add( i);

@@ -19,7 +19,7 @@ public class s_ChangeResolution : MonoBehaviour
         // Ratio of a 1920-pixel target width to the current width; e.g. on a 2560-wide screen
         // scale is 0.75, giving 1920 by height*0.75. Narrower screens give scale >= 1 and stay
         // unchanged.
-        float scale = (float)1920 / (float)wid;
+        float scale = 1920f / wid;
         if (scale < 1)
         {
             int wi = (int)(wid * scale);

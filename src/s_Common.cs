@@ -61,14 +61,14 @@ public class s_Common : MonoBehaviour
         int hei = height;
         if (!fullscreen)
         {
-            wid = (int)((float)width * 0.8f);
+            wid = (int)(width * 0.8f);
             // Windowed size is 80% of the current width with height from a 16:9 ratio; e.g. 1920
             // wide gives 1536 by 864.
-            hei = (int)((float)wid / 1.7777f);
+            hei = (int)(wid / 1.7777f);
         }
         Screen.SetResolution(wid, hei, fullscreen);
         // Screen sleep is suppressed only while fullscreen.
-        if (fullscreen == true)
+        if (fullscreen)
         {
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
         } else {

@@ -82,7 +82,7 @@ public class s_Credits : MonoBehaviour {
 
 				// CREDIT TITLE
 				// Add Title
-				GameObject objTitle = (GameObject)Instantiate(pTitle);
+				GameObject objTitle = Instantiate(pTitle);
 				objTitle.name = "title";
 				Transform trTitle = objTitle.transform;
 				trTitle.parent = sTr;
@@ -105,7 +105,7 @@ public class s_Credits : MonoBehaviour {
 				int nameCount = names.Count;
 				for (int j=0; j<nameCount; j++) {
 					// Name caption
-					GameObject obj = (GameObject)Instantiate(pName);
+					GameObject obj = Instantiate(pName);
 					obj.name = "name";
 					Transform tr = obj.transform;
 					tr.parent = sTr;

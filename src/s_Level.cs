@@ -173,7 +173,7 @@ public class s_Level : MonoBehaviour {
 		for(int i = 0; i < _groupsCount; ++i) {
 			for(int j = 0, jlen = groups[i].cards.Count; j < jlen; ++j) {
 				// calculate the max delay 
-				float _delay = ((float)startAnimCardsCount / (float)_cardsCount) * s_Const.startAnimCardDelay;
+				float _delay = ((float)startAnimCardsCount / _cardsCount) * s_Const.startAnimCardDelay;
 				// save start pos
 				groups[i].cards[j].SaveStartPos();
 				groups[i].cards[j].InitializeLevelCard();
@@ -992,7 +992,7 @@ public class s_Level : MonoBehaviour {
 		int _groupLength = iData.cards.Length;
 		for(int i = 0; i < _groupLength; ++i) {
 			// instantiate group
-			GameObject _groupGo = Instantiate(_prefabs.pGroup, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+			GameObject _groupGo = Instantiate(_prefabs.pGroup, new Vector3(0f, 0f, 0f), Quaternion.identity);
 			Transform _ts = _groupGo.transform;
 			_ts.name = "group_" + i;
 			_ts.parent = tr;
@@ -1004,7 +1004,7 @@ public class s_Level : MonoBehaviour {
 				s_cardData _card = iData.cards[i][j];
 				
 				// create card prefab
-				GameObject _cardGo = Instantiate(_prefabs.pLevelCard, _card.position.vector, Quaternion.identity) as GameObject;
+				GameObject _cardGo = Instantiate(_prefabs.pLevelCard, _card.position.vector, Quaternion.identity);
 				Transform _ccts = _cardGo.transform;
 				_ccts.name = "card";
 				_ccts.eulerAngles = _card.rotation.vector;

@@ -41,7 +41,7 @@ public class s_Loading : MonoBehaviour
         ChooseLogotipLanguage();
         progressAlpha = 0f;
         loadingTxt.text = s_TextData.loading;
-        versionTxt.text = ((object)s_Common.version).ToString();
+        versionTxt.text = s_Common.version;
         alphaStage = 1;
     }
 

@@ -295,7 +295,7 @@ public class s_Player : MonoBehaviour
     {
         int level = GetLastOpenedLevel(iDifficulty);
         int ret = level / 40;
-        if (ret > 0 && saveData.data[iDifficulty].locationsCompleted[ret - 1] == false)
+        if (ret > 0 && !saveData.data[iDifficulty].locationsCompleted[ret - 1])
         {
             ret--;
         }
