@@ -115,13 +115,11 @@ public class s_BuildingScreen : MonoBehaviour {
 		}
 
 		// Calculo numero de botones visibles
-		int numBtnsVisible = 0;
 		List<int> listIdxBtnVisibles = new List<int>();
 		for( int i=0; i< count; ++i)
 		{
 			if( findButntons[i].gameObject.activeSelf)
 			{
-				numBtnsVisible++;
 				listIdxBtnVisibles.Add( i);
 			}
 		}

@@ -22,9 +22,7 @@ public class s_ChangeResolution : MonoBehaviour
         float scale = 1920f / wid;
         if (scale < 1)
         {
-            int wi = (int)(wid * scale);
-            int he = (int)(hei * scale);
-            Screen.SetResolution(wi, he, true);
+            Screen.SetResolution((int)(wid * scale), (int)(hei * scale), true);
         }
         // Applied after the scaling above, so the saved fullscreen choice sets the final
         // resolution.

@@ -181,8 +181,7 @@ public class s_Credits : MonoBehaviour {
 		// Mouse click
 		bool mouseIsOut = false;
 		
-		if (!isAnimating &&
-		    !isAnimating) {
+		if (!isAnimating) {
 			
 			// Esc
 			if (Input.GetButtonDown("Cancel")) {

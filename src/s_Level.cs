@@ -934,10 +934,9 @@ public class s_Level : MonoBehaviour {
 
 		TextAsset _tFile = Resources.Load(_resPath) as TextAsset;
 
-		// BinaryFormatter reads from the same stream. The reader is never used, and the stream is
-		// closed on success and on failure alike. A missing file reads as empty and fails below.
+		// The stream is closed on success and on failure alike. A missing file reads as empty and
+		// fails below.
 		Stream _stream = new MemoryStream(_tFile != null ? _tFile.bytes : new byte[0]);
-		BinaryReader _reader = new BinaryReader(_stream);
 		var _bFormatter = new BinaryFormatter();
 		try {
 			var _levelData = (s_levelData) _bFormatter.Deserialize(_stream);
@@ -1099,7 +1098,6 @@ public class s_Level : MonoBehaviour {
 		}
 
 		// now remove them all
-		int _max = _Objs.Count;
 		foreach(GameObject _go in _Objs) {
 			DestroyImmediate(_go);
 		}

@@ -250,8 +250,7 @@ public class s_Player : MonoBehaviour
     /// </summary>
     public static int GetLastOpenedLevel(int iDifficulty)
     {
-        int i = 0;
-        for (; i < levelsCount; i++)
+        for (int i = 0; i < levelsCount; i++)
         {
             if (saveData.data[iDifficulty].levels[i] <= 0)
             {

@@ -241,9 +241,7 @@ public class s_SaveData : MonoBehaviour
 
     public static bool CanCreateOneMoreProfile()
     {
-        int t = profiles.Count;
-
-        if (t >= max) return false;
+        if (profiles.Count >= max) return false;
 
         return true;
     }
@@ -279,11 +277,7 @@ public class s_SaveData : MonoBehaviour
 
     public static string GetCrossPlatformAppDataPath()
     {
-        string dir = string.Empty;
-
-        dir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + s_Const.appDataDir;
-
-        return dir;
+        return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + s_Const.appDataDir;
     }
 
     [RuntimeInitializeOnLoadMethod]
