@@ -107,18 +107,18 @@ public class s_BuildingScreen : MonoBehaviour {
 	void UpdateBuildButtons() {
 		// Each button updates first, since UpdateButton deactivates finished ones and only the
 		// still-active ones are then counted and laid out.
-		s_BuildButton[] findButntons = buildPanelObj.transform.GetComponentsInChildren<s_BuildButton>();
-		int count = findButntons.Length;
+		s_BuildButton[] foundButtons = buildPanelObj.transform.GetComponentsInChildren<s_BuildButton>();
+		int count = foundButtons.Length;
 
 		for (int i=0; i<count; i++) {
-			findButntons[i].UpdateButton();
+			foundButtons[i].UpdateButton();
 		}
 
 		// Calculo numero de botones visibles
 		List<int> listIdxBtnVisibles = new List<int>();
 		for( int i=0; i< count; ++i)
 		{
-			if( findButntons[i].gameObject.activeSelf)
+			if( foundButtons[i].gameObject.activeSelf)
 			{
 				listIdxBtnVisibles.Add( i);
 			}
@@ -129,7 +129,7 @@ public class s_BuildingScreen : MonoBehaviour {
 		{
 			// With two visible buttons, both take their positions from
 			// dummyBtnsPosition[1].list[0] and list[1].
-			findButntons[listIdxBtnVisibles[i]].gameObject.transform.localPosition = dummyBtnsPosition[count - 1].list[i].localPosition;
+			foundButtons[listIdxBtnVisibles[i]].gameObject.transform.localPosition = dummyBtnsPosition[count - 1].list[i].localPosition;
 		}
 
 
@@ -326,14 +326,15 @@ public class s_BuildingScreen : MonoBehaviour {
 
 	/// <summary>
 	/// A location counts as done only when every build button under the panel has no unbuilt
-	/// target; buttons that are inactive are still found and checked.
+	/// target; inactive buttons, which UpdateButton hides once all their targets are built, are
+	/// not found.
 	/// </summary>
 	public void CheckForBuildingComplete() {
-		s_BuildButton[] findButntons = buildPanelObj.transform.GetComponentsInChildren<s_BuildButton>();
+		s_BuildButton[] foundButtons = buildPanelObj.transform.GetComponentsInChildren<s_BuildButton>();
 		bool isComplete = true;
-		int count = findButntons.Length;
+		int count = foundButtons.Length;
 		for (int i=0; i<count; i++) {
-			if (!findButntons[i].IsCompleted()) {
+			if (!foundButtons[i].IsCompleted()) {
 				isComplete = false;
 				break;
 			}

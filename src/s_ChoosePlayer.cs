@@ -288,7 +288,7 @@ public class s_ChoosePlayer : MonoBehaviour {
 			s_SaveData.LoadProfilesList();
 			GenerateProfilesList();
 			
-			// Train to nothing
+			// Nothing chosen
 			chosenProfile = -1;
 			sVertTb.Init();
 			UpdateButtons();

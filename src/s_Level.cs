@@ -283,9 +283,9 @@ public class s_Level : MonoBehaviour {
 	/// </summary>
 	public void CheckForSkipedMove() {
 		// Check if we have Locks & Torches & fire
-		int _longLength = GetAvaliableLocks();
+		int _lockLength = GetAvaliableLocks();
 		int _torchLength = GetAvaliableTorches();
-		int _FireLength = GetAvaliableFireCards();
+		int _fireLength = GetAvaliableFireCards();
 		
 		
 		s_LevelCard _topCard = s_Game.instance.sDeck.GetTopCard();
@@ -312,7 +312,7 @@ public class s_Level : MonoBehaviour {
 							StartCoroutine( _card.ISkipedAnim(true) );
 						}
 						// if we have keys, then unlock 
-						else if(_longLength > 0 && _card.cardInfo.kind == TCardKind.Key) {
+						else if(_lockLength > 0 && _card.cardInfo.kind == TCardKind.Key) {
 							StartCoroutine( _card.ISkipedAnim(false) );
 						}
 						// if we have torches, then fire cards can be used
@@ -320,7 +320,7 @@ public class s_Level : MonoBehaviour {
 							StartCoroutine( _card.ISkipedAnim(true) );
 						}
 						// if we have fire cards, then torches can be used
-						else if(_FireLength > 0 && _card.cardInfo.kind == TCardKind.Torch) {
+						else if(_fireLength > 0 && _card.cardInfo.kind == TCardKind.Torch) {
 							StartCoroutine( _card.ISkipedAnim(true) );
 						}
 					}

@@ -202,7 +202,7 @@ public class s_Player : MonoBehaviour
         return (curData.buildings[iLocation].completed[iGroup] >= iIndex + 1);
     }
 
-    public static int LocationCompleteded(int iDifficulty)
+    public static int LocationsCompleted(int iDifficulty)
     {
         int ret = 0;
         TDifficultyData curData = s_Player.saveData.data[iDifficulty];

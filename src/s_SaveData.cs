@@ -66,11 +66,11 @@ public class s_SaveData : MonoBehaviour
         {
             BinaryFormatter b = new BinaryFormatter();
             b.Binder = new SaveDataBinder();
-            FileStream fs2 = File.Open(iFile, FileMode.Open);
+            FileStream fs = File.Open(iFile, FileMode.Open);
 
             try
             {
-                t = (SaveData)b.Deserialize(fs2);
+                t = (SaveData)b.Deserialize(fs);
                 t.fileName = iFile;
             }
             catch (Exception)
@@ -83,7 +83,7 @@ public class s_SaveData : MonoBehaviour
                 if (s_Message.instance == null && doCheck) s_Message.Show(TMessageName.BadProfile);
             }
 
-            fs2.Close();
+            fs.Close();
         }
         else
         {
