@@ -233,8 +233,8 @@ public class s_Level : MonoBehaviour {
 		// WildCards
 		int _addCountWild = s_Player.saveData.data[s_Player.saveData.difficulty].wildCards.Count;
 		for(int i = 0; i < _addCountWild; i++) {
-			// At most seven wild slots are created, even if the save data holds more.
-			if(i < 7) {
+			// At most wildCardsMax wild slots are created, even if the save data holds more.
+			if(i < s_Const.wildCardsMax) {
 				int _num = s_Player.saveData.data[s_Player.saveData.difficulty].wildCards[i];
 				s_Game.instance.sWildCards.CreateCard(new TCardInfo(0, _num, TCardKind.Wild), i);
 			}
